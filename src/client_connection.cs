@@ -30,6 +30,9 @@ namespace SilverlightApplication3
 
         private static string _PolicyRequestString = "<policy-file-request/>";
 
+        // The game server's address: a setting, the init param server (see App).
+        public static string server = "203.0.113.10";
+
         public Socket Socket
         {
             get { return _socket; }
@@ -41,7 +44,7 @@ namespace SilverlightApplication3
 
             // Game traffic goes to port 4530, inside the 4502–4534 range that Silverlight sockets
             // are allowed to use.
-            _endPoint = new DnsEndPoint("203.0.113.10", 4530);
+            _endPoint = new DnsEndPoint(server, 4530);
             _socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
             _sendEventArgs = new SocketAsyncEventArgs();
@@ -59,7 +62,7 @@ namespace SilverlightApplication3
         /// </summary>
         public void Connect()
         {
-            DnsEndPoint dnsEndPoint = new DnsEndPoint("203.0.113.10", 943);
+            DnsEndPoint dnsEndPoint = new DnsEndPoint(server, 943);
             Socket policySocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             SocketAsyncEventArgs policyEventArgs = new SocketAsyncEventArgs();
             policyEventArgs.UserToken = policySocket;

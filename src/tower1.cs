@@ -17,11 +17,11 @@ namespace SilverlightApplication3
         {
             num_of_upgrades = 4;
             double cell_size=dim_in.Width;
-            range = new double[num_of_upgrades + 1]{1.3*cell_size,1.3*cell_size,1.3*cell_size,1.3*cell_size,
+            range = new double[]{1.3*cell_size,1.3*cell_size,1.3*cell_size,1.3*cell_size,
                                                         1.3*cell_size};
-            cost = new int[num_of_upgrades + 1] { 5, 15, 15, 60,130 };
-            ticks_to_update = new int[num_of_upgrades + 1] { 18,16, 14, 12, 10 };
-            damage = new int[num_of_upgrades + 1] { 10, 12, 15, 20, 40 };
+            cost = new int[] { 5, 15, 15, 60,130 };
+            ticks_to_update = new int[] { 18,16, 14, 12, 10 };
+            damage = new int[] { 10, 12, 15, 20, 40 };
         }
         protected override shot create_shot(double angle_in, int damage_in, double dist_in, Point location_in)
         {

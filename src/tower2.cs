@@ -16,11 +16,11 @@ namespace SilverlightApplication3
         {
             num_of_upgrades = 4;
             double cell_size = dim_in.Width;
-            range = new double[num_of_upgrades + 1] { 2 * cell_size, 2 * cell_size, 2 * cell_size, 2 * cell_size,
+            range = new double[] { 2 * cell_size, 2 * cell_size, 2 * cell_size, 2 * cell_size,
                                                         2 * cell_size };
-            cost = new int[num_of_upgrades + 1] { 15, 60, 80, 200, 300 };
-            ticks_to_update = new int[num_of_upgrades + 1] { 22, 22, 22, 22, 22 };
-            damage = new int[num_of_upgrades + 1] { 15, 30, 60, 100, 140 };
+            cost = new int[] { 15, 60, 80, 200, 300 };
+            ticks_to_update = new int[] { 22, 22, 22, 22, 22 };
+            damage = new int[] { 15, 30, 60, 100, 140 };
         }
         protected override shot create_shot(double angle_in, int damage_in, double dist_in, Point location_in)
         {

@@ -18,11 +18,11 @@ namespace SilverlightApplication3
         {
             num_of_upgrades = 4;
             double cell_size = dim_in.Width;
-            range = new double[num_of_upgrades + 1] { 2 * cell_size, 3 * cell_size, 4 * cell_size, 5 * cell_size,
+            range = new double[] { 2 * cell_size, 3 * cell_size, 4 * cell_size, 5 * cell_size,
                                                         6 * cell_size };
-            cost = new int[num_of_upgrades + 1] { 30, 100, 150, 250, 400 };
-            ticks_to_update = new int[num_of_upgrades + 1] { 30, 30, 30, 30, 30 };
-            damage = new int[num_of_upgrades + 1] { 20, 40, 80, 120, 200 };
+            cost = new int[] { 30, 100, 150, 250, 400 };
+            ticks_to_update = new int[] { 30, 30, 30, 30, 30 };
+            damage = new int[] { 20, 40, 80, 120, 200 };
 
         }
         protected override shot create_shot(double angle_in, int damage_in, double dist_in, Point location_in)

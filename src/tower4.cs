@@ -16,11 +16,11 @@ namespace SilverlightApplication3
         {
             num_of_upgrades = 4;
             double cell_size = dim_in.Width;
-            range = new double[num_of_upgrades + 1] { 2 * cell_size, 2 * cell_size, 2 * cell_size, 2 * cell_size,
+            range = new double[] { 2 * cell_size, 2 * cell_size, 2 * cell_size, 2 * cell_size,
                                                         2 * cell_size };
-            cost = new int[num_of_upgrades + 1] { 50, 100, 200, 300, 400 };
-            ticks_to_update = new int[num_of_upgrades + 1] { 80, 80, 80, 80, 80 };
-            damage = new int[num_of_upgrades + 1] { 7, 13, 30, 60, 100 };
+            cost = new int[] { 50, 100, 200, 300, 400 };
+            ticks_to_update = new int[] { 80, 80, 80, 80, 80 };
+            damage = new int[] { 7, 13, 30, 60, 100 };
 
         }
         protected override shot create_shot(double angle_in, int damage_in, double dist_in, Point location_in)

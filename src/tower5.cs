@@ -16,13 +16,13 @@ namespace SilverlightApplication3
         {
             num_of_upgrades = 4;
             double cell_size = dim_in.Width;
-            range = new double[num_of_upgrades + 1] { 1.3 * cell_size, 1.5 * cell_size, 1.7 * cell_size, 1.9 * cell_size,
+            range = new double[] { 1.3 * cell_size, 1.5 * cell_size, 1.7 * cell_size, 1.9 * cell_size,
                                                         2.1 * cell_size, };
-            cost = new int[num_of_upgrades + 1] { 20, 50, 100, 100, 100};
-            ticks_to_update = new int[num_of_upgrades + 1] { 60, 50, 40, 30, 20};
-            damage = new int[num_of_upgrades + 1] { 6, 8, 10, 12, 14 };
+            cost = new int[] { 20, 50, 100, 100, 100};
+            ticks_to_update = new int[] { 60, 50, 40, 30, 20};
+            damage = new int[] { 6, 8, 10, 12, 14 };
             // Slow strength passed to shot5 for each upgrade level.
-            power = new double[num_of_upgrades + 1] { 1.1,1.5,1.9,2.3,2.7};
+            power = new double[] { 1.1,1.5,1.9,2.3,2.7};
 
         }
         protected override shot create_shot(double angle_in, int damage_in, double dist_in, Point location_in)
