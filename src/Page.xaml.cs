@@ -260,6 +260,16 @@ namespace SilverlightApplication3
             restart_button.Background = new SolidColorBrush(Colors.Gray);
             restart_button.Click += new RoutedEventHandler(restart);
 
+            Button exit = new Button();
+            exit.Height = 30; exit.Width = 100;
+
+            exit.Content = "Exit";
+            exit.SetValue(Canvas.LeftProperty, 680.0);
+            exit.SetValue(Canvas.TopProperty, 465.0);
+            exit.Opacity = 0.8;
+            exit.Background = new SolidColorBrush(Colors.Gray);
+            exit.Click += new RoutedEventHandler(exit_button);
+
             add_background(Map,  390, 311, 650, 500, 150, 0);
 
             // Integer division rounds the size down to a whole multiple of the tile count, so
@@ -278,6 +288,7 @@ namespace SilverlightApplication3
 
             Map.Children.Add(B_level);
             Map.Children.Add(restart_button);
+            Map.Children.Add(exit);
             
             Map.Children.Add(copy_right);
             Map.Children.Add(scen_canv);
@@ -442,11 +453,9 @@ namespace SilverlightApplication3
 
         private void connect_monster_and_start(object sender, RoutedEventArgs e)
         {
+            player1.Player_type = player_type.player_monster;
             connect_to_host(sender, e);
-            // start_game runs while player1 still has its old type. The player created after it is
-            // not the one the board or the presenter holds.
             start_game(sender, e);
-            player1 = new player(player_type.player_monster);
         }
 
         private void exit_button(object sender, RoutedEventArgs e)
@@ -460,6 +469,11 @@ namespace SilverlightApplication3
 
             main_manu();
             player1 = new player(player_type.player_solo);
+            // The status line shows the new player, the one the next board holds, as init makes it
+            // show the first.
+            while (player_canv.Children.Count > 0) player_canv.Children.RemoveAt(0);
+            Player_presenter = new player_presenter(player_canv, player1);
+            player.update_player_visual += new player.player_status_changed(Player_presenter.update_player_visual);
                 // The new board is built on canvases that have already been emptied but are no
                 // longer shown, because main_manu replaced Map's contents.
                 Game_board = new game_board(20, player1, board_canv, tower_canv, selection_canv, number_of_tiles, board_selection_canv, debug_text, scen_canv);
@@ -467,9 +481,9 @@ namespace SilverlightApplication3
 
         void connect_tower_and_start(object sender, RoutedEventArgs e)
         {
+            player1.Player_type = player_type.player_tower;
             connect_to_host(sender, e);
             start_game(sender, e);
-            player1 = new player(player_type.player_tower);
         }
 
         public void level_ended()
@@ -708,8 +722,8 @@ namespace SilverlightApplication3
 
         private void Map_KeyDown(object sender, KeyEventArgs e)
         {
-            // Escape ends the board's threads, while P only pauses the board. Neither key stops
-            // the dispatcher timer, so ticks keep calling game_loop.
+            // Escape ends the board's run state, while P pauses the board: game_loop does nothing
+            // until unPause. Neither key stops the dispatcher timer.
             if (e.Key == Key.Escape) { Game_board.end_threads(); }
             if (e.Key == Key.P) { Game_board.Pause(); }
         }

@@ -99,9 +99,8 @@ namespace SilverlightApplication3
                 
                 s.ReceiveAsync(e);
 
-                // connect_completed is invoked with no null check and will throw if nothing is
-                // subscribed.
-                Dispatcher.BeginInvoke(() =>connect_completed());
+                // connect_completed is raised only if somebody is listening.
+                Dispatcher.BeginInvoke(() => { if (connect_completed != null) connect_completed(); });
                 
             }
             else

@@ -469,6 +469,7 @@ namespace SilverlightApplication3
        
         public void Pause()
         {
+            pause = true;
             scenario1.Pause();
         }
        
