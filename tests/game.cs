@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -112,10 +113,17 @@ namespace tests
             return 100 + 23 * row_in;
         }
 
+        // x and y of a line that show gives.
+        public static double[] place_of(string line_in)
+        {
+            string[] words = line_in.Split(' ', ',');
+            return new double[] { double.Parse(words[1], CultureInfo.InvariantCulture), double.Parse(words[2], CultureInfo.InvariantCulture) };
+        }
+
         // The images on the board (between the side panel and the palette) whose source names the text.
         public List<string> on_board(string text_in)
         {
-            return show().Where(line => line.StartsWith("Image") && line.Contains(text_in) && double.Parse(line.Split(new char[] { ' ', ',' })[1], System.Globalization.CultureInfo.InvariantCulture) is > 290 and < 660).ToList();
+            return show().Where(line => line.StartsWith("Image") && line.Contains(text_in) && place_of(line)[0] is > 290 and < 660).ToList();
         }
     }
 }
