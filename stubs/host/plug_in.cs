@@ -169,7 +169,8 @@ namespace host
             FrameworkElement framework = (FrameworkElement)element;
             string line = string.Format(CultureInfo.InvariantCulture, "{0} {1:0.#},{2:0.#}", element.GetType().Name, at.X, at.Y);
             if (!double.IsNaN(framework.Width)) line += string.Format(CultureInfo.InvariantCulture, " {0:0.#}x{1:0.#}", framework.Width, framework.Height);
-            if (shows(element) != null && shows(element) != "") line += " " + shows(element);
+            string what = shows(element);
+            if (!string.IsNullOrEmpty(what)) line += " " + what;
             if (element.Opacity != 1) line += string.Format(CultureInfo.InvariantCulture, " opacity {0:0.##}", element.Opacity);
             return line;
         }
