@@ -124,7 +124,10 @@ namespace SilverlightApplication3
             Rectangle target = path[next_tile];
             Point target_point = new Point(target.X, target.Y);
             if (vector == null)
-                vector = new movement_vector(target_point - location, (target_point - location).get_length(), speed);
+            {
+                Point to_target = target_point - location;
+                vector = new movement_vector(to_target, to_target.get_length(), speed);
+            }
             location = vector.move_forward(location, 1);
             if (vector.Steps_left <= 0)
             {
