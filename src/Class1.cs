@@ -95,11 +95,10 @@ namespace SilverlightApplication3
       /// </summary>
       public Point move_forward(Point location_in, int steps)
       {
-          // The countdown runs even with no steps left, so after it passes zero it never equals
-          // zero again and movement stops.
-          ticks_left--;
+          // The countdown runs only while steps are left, so refilled steps move again.
           if (steps_left > 0)
           {
+              ticks_left--;
               //move forward
               if (ticks_left == 0)
               {

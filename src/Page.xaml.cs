@@ -47,6 +47,8 @@ namespace SilverlightApplication3
 
         private void proxy_AddScore(object sender, ServiceReference1.addscoreCompletedEventArgs e)
         {
+            // A failed call has no result to read.
+            if (e.Error != null) return;
             ServiceReference1.highscore scores = e.Result;
         }
 
@@ -147,6 +149,7 @@ namespace SilverlightApplication3
             monster_canv.SetValue(Canvas.TopProperty, 100.0);
             add_regular_frame(monster_canv, new SolidColorBrush(Colors.DarkGray));
 
+            if (Player_presenter != null) player.update_player_visual -= new player.player_status_changed(Player_presenter.update_player_visual);
             Player_presenter = new player_presenter(player_canv, player1);
             player.update_player_visual += new player.player_status_changed(Player_presenter.update_player_visual);
             tower_canv.MouseLeftButtonDown += new MouseButtonEventHandler(tower_mouse_left_down);
@@ -454,8 +457,8 @@ namespace SilverlightApplication3
         private void connect_monster_and_start(object sender, RoutedEventArgs e)
         {
             player1.Player_type = player_type.player_monster;
-            connect_to_host(sender, e);
             start_game(sender, e);
+            connect_to_host(sender, e);
         }
 
         private void exit_button(object sender, RoutedEventArgs e)
@@ -472,6 +475,7 @@ namespace SilverlightApplication3
             // The status line shows the new player, the one the next board holds, as init makes it
             // show the first.
             while (player_canv.Children.Count > 0) player_canv.Children.RemoveAt(0);
+            player.update_player_visual -= new player.player_status_changed(Player_presenter.update_player_visual);
             Player_presenter = new player_presenter(player_canv, player1);
             player.update_player_visual += new player.player_status_changed(Player_presenter.update_player_visual);
                 // The new board is built on canvases that have already been emptied but are no
@@ -482,8 +486,8 @@ namespace SilverlightApplication3
         void connect_tower_and_start(object sender, RoutedEventArgs e)
         {
             player1.Player_type = player_type.player_tower;
-            connect_to_host(sender, e);
             start_game(sender, e);
+            connect_to_host(sender, e);
         }
 
         public void level_ended()
@@ -502,11 +506,11 @@ namespace SilverlightApplication3
             // The connection uses the type the current player1 has at this moment.
             client = new client_connection(player1.Player_type);
             client.Connect();
-            // This starts a level before the handlers below are attached. Any messages that arrive
-            // before those lines run are not handled.
-            start_next_level();
             client.point_recieved +=new client_connection.Point_trans(player_tower_placed);
             client.start_level_command +=new client_connection.Start(start_next_level);
+            // The level starts on the board that start_game has just built, once the handlers
+            // above are attached.
+            start_next_level();
             is_connected = true;
         }
 

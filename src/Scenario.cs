@@ -60,8 +60,8 @@ namespace SilverlightApplication3
             scen_canv.Height = 20;
 
 
-            // Width and height here are swapped against the canvas size set above.
-            canv_clip_geo.Rect = new Rect(0, 0, 20, 200);
+            // The clip matches the canvas size set above.
+            canv_clip_geo.Rect = new Rect(0, 0, 200, 20);
             scen_canv.Clip = canv_clip_geo;
             
             max_level_delay = max_level_delay_in;
@@ -259,13 +259,13 @@ namespace SilverlightApplication3
 
 
         /// <summary>
-        /// Levels here are counted from 1, unlike tick, hence the level-1 index; level 0 or below
-        /// would index out of range.
+        /// Levels are counted from 0, as tick counts them; the cases below count from 1, hence
+        /// level + 1.
         /// </summary>
         public void add_next_monster()
         {
             monster temp;
-            switch (level)
+            switch (level + 1)
             {
                 case 1:
                     temp = new monster1(monster_size, start_pos);
@@ -304,7 +304,7 @@ namespace SilverlightApplication3
             }
             // The check comes after the monster is built, so the last call creates one that is
             // never added.
-            if (next_monster < monsters_per_level[level-1])
+            if (next_monster < monsters_per_level[level])
             {
                 for (int i = 0; i < round; i++)
                 {

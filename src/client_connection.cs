@@ -145,10 +145,14 @@ namespace SilverlightApplication3
             finally
             {
                 Socket s = (Socket)e.UserToken;
-                // Each receive gets a fresh zeroed buffer, so the zero-terminator length check
-                // does not pick up leftover bytes from a longer earlier message.
-                e.SetBuffer(b, 0, b.Length);
-                s.ReceiveAsync(e);
+                // A receive of no bytes, or a failed one, means the connection is gone: receiving
+                // stops there. Each receive gets a fresh zeroed buffer, so the zero-terminator
+                // length check does not pick up leftover bytes from a longer earlier message.
+                if (e.BytesTransferred > 0 && e.SocketError == SocketError.Success)
+                {
+                    e.SetBuffer(b, 0, b.Length);
+                    s.ReceiveAsync(e);
+                }
             }
 
 

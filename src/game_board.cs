@@ -240,7 +240,7 @@ namespace SilverlightApplication3
           board_selection_present.tower_upgraded +=new selection_presenter.visual_delegate(tower_upgraded);
          
           
-          tower_select.present_tower_attrib += new tower_select.update_visual(selection_present.show_tower_to_buy);
+          tower_select_area.present_tower_attrib += new tower_select.update_visual(selection_present.show_tower_to_buy);
           visual_control = new visual_controler((int)Map.tile_size);  
          
             // The order of these images has to match the image_key order that visual_control

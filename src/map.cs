@@ -162,8 +162,8 @@ namespace SilverlightApplication3
 
 
                 // Counts overshoot by one, e.g. x exactly on a tile's left edge still counts that
-                // tile, so one is subtracted.
-                return new Point(x_count - 1, y_count - 1);
+                // tile, so one is subtracted. The pixels past the last whole tile belong to it.
+                return new Point(System.Math.Min(x_count, tiles_in_row) - 1, System.Math.Min(y_count, tiles_in_row) - 1);
             }
             else
                 return null;

@@ -360,7 +360,9 @@ namespace SilverlightApplication3
                 else
                 {
                     B_sell.Visibility = Visibility.Collapsed;
-                    
+                    // A sold tower leaves nothing to show or upgrade; update_visual then drops it.
+                    clear_canv();
+                    th = t;
                 }
 
 

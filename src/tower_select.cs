@@ -18,7 +18,7 @@ namespace SilverlightApplication3
         public delegate void update_visual(tower t);
         
         public event update_visual update_visual_tower;
-        public static event update_visual present_tower_attrib;
+        public event update_visual present_tower_attrib;
 
         tower selected_tower;
 
@@ -89,6 +89,7 @@ namespace SilverlightApplication3
             // Both events are raised with no null check, so handlers must be attached before the
             // first click.
             present_tower_attrib(null);
+            is_selected = false;
             if (selected_tower != null)
             {
                 selected_tower.IsSelected = false;

@@ -21,6 +21,7 @@ namespace tests
             b.click(470, 180);
             a.run_until(() => ((client_connection)game.private_field(a.page, "client")).Socket.Connected
                 && ((client_connection)game.private_field(b.page, "client")).Socket.Connected);
+            Assert.NotNull(((sound_control)game.private_field(a.board, "sound_die")).M.Parent);
             b.place(1, 4, 4);
             b.run(1);
             Assert.Empty(b.on_board("tower1"));

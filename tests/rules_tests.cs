@@ -59,6 +59,8 @@ namespace tests
             m.Place_Tower(tile(7, 2), null);
             Assert.Null(m.find_path(new Point(0, 161)));
             Assert.False(m.path_free(new Point(0, 161)));
+            map wide = new map(new Rectangle(0, 0, 350, 350), 15);
+            Assert.True(wide.tile_not_taken(wide.pos_to_loc(new Point(348, 348))));
         }
 
         [Fact]
@@ -182,6 +184,13 @@ namespace tests
             Assert.Equal(23, walker.Location.Y);
             Assert.False(walker.Enabled);
             Assert.False(walker.Killed);
+
+            movement_vector vector = new movement_vector(new Point(1, 0), 1, 2);
+            Point at = new Point(0, 0);
+            for (int i = 0; i < 5; i++) at = vector.move_forward(at, 1);
+            vector.Steps_left = 1;
+            for (int i = 0; i < 2; i++) at = vector.move_forward(at, 1);
+            Assert.Equal(2, at.X);
         }
 
         [Fact]
@@ -295,6 +304,8 @@ namespace tests
             Assert.Equal(20 * 126, released.Count);
             for (int i = 0; i < 100; i++) scenario.tick();
             Assert.Equal(20 * 126, released.Count);
+            scenario.add_next_monster();
+            Assert.Equal(image_key.spider, released.Last().Key);
         }
     }
 }
