@@ -406,7 +406,7 @@ namespace SilverlightApplication3
             title.Width = 220;
             // This centres the title horizontally over the scaled background: 150 + 650 / 2 - 220
             // / 2 = 365.
-            title.SetValue(Canvas.LeftProperty, (Double)(x_in + (Double)(dest_width) / 2 - (Double)title.Width / 2));
+            title.SetValue(Canvas.LeftProperty, x_in + dest_width / 2 - title.Width / 2);
             title.SetValue(Canvas.TopProperty, (Double)(y_in + 8));
             background.Source = new BitmapImage(new Uri(@"Res/gold.jpg", UriKind.Relative));
             background.Width = width_in;

@@ -119,7 +119,7 @@ namespace SilverlightApplication3
             // The message length is taken as the bytes before the first zero byte. This assumes
             // one whole XML pack arrives per receive and that zero bytes only appear as unused
             // buffer.
-            int l = e.Buffer.TakeWhile(a => a != (byte)0).ToArray().Length;
+            int l = e.Buffer.TakeWhile(a => a != 0).ToArray().Length;
 
 
                 using (MemoryStream memoryStream = new MemoryStream(e.Buffer, 0, l, false))

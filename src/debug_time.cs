@@ -40,7 +40,7 @@ namespace SilverlightApplication3
 
             // Slots not yet written still hold zero and pull the average down until the buffer has
             // filled once.
-            fifo[write_ptr] = (double)dif.TotalMilliseconds;
+            fifo[write_ptr] = dif.TotalMilliseconds;
             write_ptr++;
             if (write_ptr >= max_size) write_ptr = 0;
             

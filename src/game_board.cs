@@ -360,7 +360,7 @@ namespace SilverlightApplication3
             temp.Height = 20;
             temp.Source = new BitmapImage(new Uri("Res/upgrade_effect.png", UriKind.Relative));
             // Centers the 10 pixel wide effect horizontally on the tower's tile.
-            temp.SetValue(Canvas.LeftProperty, t.Location.RPoint.X + (double)Map.tile_size / 2 -temp.Width/2);
+            temp.SetValue(Canvas.LeftProperty, t.Location.RPoint.X + Map.tile_size / 2 -temp.Width/2);
             temp.SetValue(Canvas.TopProperty, (double)(t.Location.RPoint.Y));
 
             upgrade_effect p = new upgrade_effect(temp, game_board_canv, 100);
@@ -536,8 +536,6 @@ namespace SilverlightApplication3
             if (Map.Map_board.Contains(location_in.RPoint))
             {
                 Point temp = Map.pos_to_loc(location_in);
-                // This empty block does nothing, so a null temp still reaches tile_not_taken.
-                if (temp == null) { };
                 if (Map.tile_not_taken(temp)){
 
                     temp = Map.loc_to_pos(temp);

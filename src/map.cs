@@ -52,9 +52,8 @@ namespace SilverlightApplication3
         {
             Point loc = pos_to_loc(position);
             List<Rectangle> rect_list = new List<Rectangle>();
-            List<Rectangle> return_rect_list = new List<Rectangle>();
             // A new solver is built each time so it sees the current taken tiles.
-            path_finder = new shortest_path(tile_taken, tiles_in_row); ;
+            path_finder = new shortest_path(tile_taken, tiles_in_row);
             rect_list=path_finder.find_shortest_path(loc.RPoint.X, loc.RPoint.Y, tiles_in_row-1, tiles_in_row / 2, (int)tile_size);
             if (rect_list == null)
                 return false;
@@ -73,7 +72,7 @@ namespace SilverlightApplication3
               if (loc != null)
               {
                   
-                  path_finder = new shortest_path(tile_taken, tiles_in_row);;
+                  path_finder = new shortest_path(tile_taken, tiles_in_row);
                   rect_list=path_finder.find_shortest_path(loc.RPoint.X, loc.RPoint.Y, tiles_in_row-1, tiles_in_row / 2, (int)tile_size);
               if (rect_list == null)
                   return null;
@@ -104,7 +103,7 @@ namespace SilverlightApplication3
             tile_taken = new bool[tiles_in_row_in, tiles_in_row_in];
             towers = new tower[tiles_in_row_in, tiles_in_row_in];
             tile_taken.Initialize();
-            path_finder = new shortest_path(tile_taken, tiles_in_row); ;
+            path_finder = new shortest_path(tile_taken, tiles_in_row);
         }
         public void Draw_squares(Canvas canv)
         {

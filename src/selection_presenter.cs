@@ -252,7 +252,7 @@ namespace SilverlightApplication3
                 // Both scales come out to 30/Height, so the frame is shown at 30x30 whatever size
                 // its source is. A 40-pixel-high frame gets a scale of 0.75. A Height of zero
                 // would give an infinite scale.
-                ScaleTransform st = new ScaleTransform { ScaleX = 30.0 / ((double)t.visual.Height), ScaleY = 30.0 / ((double)thing_image.Height), CenterX = 0, CenterY = 0 };
+                ScaleTransform st = new ScaleTransform { ScaleX = 30.0 / t.visual.Height, ScaleY = 30.0 / thing_image.Height, CenterX = 0, CenterY = 0 };
 
                 thing_image.SetValue(Canvas.LeftProperty, (double)(10));
                 thing_image.SetValue(Canvas.TopProperty, (double)(93));
@@ -287,7 +287,7 @@ namespace SilverlightApplication3
                 rg.Rect = new Rect(0, 0, m.visual.Height, m.visual.Height);
                 thing_image.Clip = rg;
 
-                ScaleTransform st = new ScaleTransform { ScaleX = 30.0 / ((double)m.visual.Height), ScaleY = 30.0 / ((double)thing_image.Height), CenterX = 0, CenterY = 0 };
+                ScaleTransform st = new ScaleTransform { ScaleX = 30.0 / m.visual.Height, ScaleY = 30.0 / thing_image.Height, CenterX = 0, CenterY = 0 };
 
                 thing_image.SetValue(Canvas.LeftProperty, (double)(10));
                 thing_image.SetValue(Canvas.TopProperty, (double)(80));
@@ -346,7 +346,7 @@ namespace SilverlightApplication3
                     rg.Rect = new Rect(0, 0, t.visual.Height, t.visual.Height);
                     thing_image.Clip = rg;
 
-                    ScaleTransform st = new ScaleTransform { ScaleX = 30.0 / ((double)t.visual.Height), ScaleY = 30.0 / ((double)thing_image.Height), CenterX = 0, CenterY = 0 };
+                    ScaleTransform st = new ScaleTransform { ScaleX = 30.0 / t.visual.Height, ScaleY = 30.0 / thing_image.Height, CenterX = 0, CenterY = 0 };
 
                     thing_image.SetValue(Canvas.LeftProperty, (double)(10));
                     thing_image.SetValue(Canvas.TopProperty, (double)(90));
@@ -395,7 +395,7 @@ namespace SilverlightApplication3
                 rg.Rect = new Rect(0, 0, m.visual.Height, m.visual.Height);
                 thing_image.Clip = rg;
 
-                ScaleTransform st = new ScaleTransform { ScaleX = 30.0 / ((double)m.visual.Height), ScaleY = 30.0 / ((double)thing_image.Height), CenterX = 0, CenterY = 0 };
+                ScaleTransform st = new ScaleTransform { ScaleX = 30.0 / m.visual.Height, ScaleY = 30.0 / thing_image.Height, CenterX = 0, CenterY = 0 };
 
                 thing_image.SetValue(Canvas.LeftProperty, (double)(10));
                 thing_image.SetValue(Canvas.TopProperty, (double)(80));

@@ -26,7 +26,7 @@ namespace SilverlightApplication3
             {
                 // Visual height is taken as the bar thickness, so the rotation pivot sits at the
                 // middle of the left end.
-                double cell_size = ((FrameworkElement)visual).Height;
+                double cell_size = visual.Height;
                 return new Point(0, cell_size / 2);
             }
         }
@@ -36,7 +36,7 @@ namespace SilverlightApplication3
             {
                 // Collision point is the far end of the bar: Width-1 along the firing angle from
                 // the pivot, e.g. width 50 at 90 degrees gives 49 straight down.
-                return location + point_for_rotation + new Point((double)(dim.Width - 1) * (double)Math.Cos(angle * Math.PI / 180.0), (double)(dim.Width - 1) * (double)Math.Sin(angle * Math.PI / 180.0));
+                return location + point_for_rotation + new Point((dim.Width - 1) * Math.Cos(angle * Math.PI / 180.0), (dim.Width - 1) * Math.Sin(angle * Math.PI / 180.0));
 
             }
         }
@@ -44,7 +44,7 @@ namespace SilverlightApplication3
         {
             get
             {
-                double cell_size = ((FrameworkElement)visual).Height;
+                double cell_size = visual.Height;
                 return new Point(0, cell_size / 2);
             }
         }

@@ -37,7 +37,7 @@ namespace SilverlightApplication3
 
         public void set_background(thing obj_in)
         {
-            Rectangle rect_of_thing = (Rectangle)obj_in.GetRect();
+            Rectangle rect_of_thing = obj_in.GetRect();
             // Index 20 must hold the tile background. images must have been filled by add_image in
             // the order that Key values index.
             obj_in.background.Source = images[20].Source;
@@ -49,8 +49,8 @@ namespace SilverlightApplication3
             // non-square image keeps its aspect ratio.
             ScaleTransform trans_s = new ScaleTransform()
             {
-                ScaleX = ((double)tile_size) / ((double)(obj_in.background.Height)),
-                ScaleY = ((double)tile_size) / ((double)(obj_in.background.Height)),
+                ScaleX = tile_size / obj_in.background.Height,
+                ScaleY = tile_size / obj_in.background.Height,
                 CenterX = 0,
                 CenterY = 0,
             };
@@ -65,15 +65,15 @@ namespace SilverlightApplication3
             obj_in.visual.Source = images[(int)(obj_in.Key)].Source;
             obj_in.visual.Width = images[(int)(obj_in.Key)].Width;
             obj_in.visual.Height = images[(int)(obj_in.Key)].Height;
-            Rectangle rect_of_thing = (Rectangle)obj_in.GetRect();
+            Rectangle rect_of_thing = obj_in.GetRect();
             // Sprite images are horizontal strips of square frames, each Height wide, so both
             // scale factors divide by Height. The scale centre sits at the left edge of the active
             // frame so that frame scales in place.
             ScaleTransform trans_s = new ScaleTransform()
             {
-                ScaleX = ((double)rect_of_thing.Width / (double)(obj_in.visual.Height)),
-                ScaleY = ((double)rect_of_thing.Height / (double)(obj_in.visual.Height)),
-                CenterX = (((double)obj_in.Frame) * (double)(obj_in.visual.Height)),
+                ScaleX = rect_of_thing.Width / obj_in.visual.Height,
+                ScaleY = rect_of_thing.Height / obj_in.visual.Height,
+                CenterX = obj_in.Frame * obj_in.visual.Height,
                 CenterY = (0)
             };
             // The rotation centre is half the target rectangle plus the active frame's x offset.
@@ -82,8 +82,8 @@ namespace SilverlightApplication3
             RotateTransform trans_r = new RotateTransform()
             {
                 Angle = obj_in.Angel,
-                CenterX = (((double)rect_of_thing.Width) / 2.0) + ((double)(obj_in.visual.Height) * (double)(obj_in.Frame)),
-                CenterY = (((double)rect_of_thing.Height) / 2.0)
+                CenterX = rect_of_thing.Width / 2.0 + obj_in.visual.Height * obj_in.Frame,
+                CenterY = rect_of_thing.Height / 2.0
             };
             // Scale runs before rotate, and the rotate centre is in scaled size. Swapping the
             // order would spin the sprite around the wrong point.
@@ -94,7 +94,7 @@ namespace SilverlightApplication3
             RectangleGeometry thang = new RectangleGeometry();
             // Clip to one square cell of the strip: x = Frame * Height, side = Height. Example:
             // Height 32, Frame 3 gives the rect (96, 0, 32, 32).
-            thang.Rect = new Rect((obj_in.Frame) * (double)(obj_in.visual.Height), 0, (double)(obj_in.visual.Height), (double)(obj_in.visual.Height));
+            thang.Rect = new Rect(obj_in.Frame * obj_in.visual.Height, 0, obj_in.visual.Height, obj_in.visual.Height);
             obj_in.visual.Clip = thang;
 
             // Objects bigger than a tile are moved up and left by half the overhang. Example:
@@ -102,13 +102,13 @@ namespace SilverlightApplication3
             // centres square objects.
             if (rect_of_thing.Width > tile_size)
             {
-                temp_x_2 = ((double)rect_of_thing.Width - tile_size) / 2.0;
-                temp_y_2 = ((double)rect_of_thing.Width - tile_size) / 2.0;
+                temp_x_2 = (rect_of_thing.Width - tile_size) / 2.0;
+                temp_y_2 = (rect_of_thing.Width - tile_size) / 2.0;
             }
             // Shift left by Frame * Height so the clipped cell lands at the object's X instead of
             // further right along the strip. The extra offset centres sprites wider than a tile.
-            obj_in.visual.SetValue(Canvas.LeftProperty, (double)(rect_of_thing.X - (double)(obj_in.Frame) * (double)(obj_in.visual.Height) - temp_x_2));
-            obj_in.visual.SetValue(Canvas.TopProperty, (double)rect_of_thing.Y-temp_y_2);
+            obj_in.visual.SetValue(Canvas.LeftProperty, rect_of_thing.X - obj_in.Frame * obj_in.visual.Height - temp_x_2);
+            obj_in.visual.SetValue(Canvas.TopProperty, rect_of_thing.Y - temp_y_2);
             // Selected objects are drawn at half opacity. Every call resets opacity, so
             // deselecting restores it.
             if (obj_in.IsSelected) obj_in.visual.Opacity = 0.5;
@@ -128,9 +128,6 @@ namespace SilverlightApplication3
 
         private TransformGroup set_transform(shot thing_in)
         {
-            double temp_x_2 = 0;
-            double temp_y_2 = 0;
-
             thing_in.visual.Source = images[(int)(thing_in.Key)].Source;
             thing_in.visual.Width = images[(int)thing_in.Key].Width;
             thing_in.visual.Height = images[(int)thing_in.Key].Height;
@@ -139,9 +136,8 @@ namespace SilverlightApplication3
             // value.
             thing_in.Location = thing_in.Location - thing_in.point_for_rotation;
             thing_in.Location = thing_in.Location + new Point(tile_size / 2, tile_size / 2);
-            thing_in.Location = thing_in.Location;
             thing_in.Start_location = thing_in.Location;
-            Rectangle rect_of_thing = (Rectangle)thing_in.GetRect();
+            Rectangle rect_of_thing = thing_in.GetRect();
             // Unlike set_visual, a shot scales its whole image by Width and Height separately,
             // with no frame clipping.
             ScaleTransform trans_s = new ScaleTransform()
