@@ -61,7 +61,7 @@ namespace SilverlightApplication3
 
 
             // The clip matches the canvas size set above.
-            canv_clip_geo.Rect = new Rect(0, 0, 200, 20);
+            canv_clip_geo.Rect = new Rect(0, 0, scen_canv.Width, scen_canv.Height);
             scen_canv.Clip = canv_clip_geo;
             
             max_level_delay = max_level_delay_in;

@@ -38,11 +38,11 @@ namespace SilverlightApplication3
         public void set_background(thing obj_in)
         {
             Rectangle rect_of_thing = obj_in.GetRect();
-            // Index 20 must hold the tile background. images must have been filled by add_image in
-            // the order that Key values index.
-            obj_in.background.Source = images[20].Source;
-            obj_in.background.Width = images[20].Width;
-            obj_in.background.Height = images[20].Height;
+            // The background key's index must hold the tile background. images must have been
+            // filled by add_image in the order that Key values index.
+            obj_in.background.Source = images[(int)image_key.background].Source;
+            obj_in.background.Width = images[(int)image_key.background].Width;
+            obj_in.background.Height = images[(int)image_key.background].Height;
             obj_in.background.SetValue(Canvas.LeftProperty, (double)rect_of_thing.X);
             obj_in.background.SetValue(Canvas.TopProperty, (double)rect_of_thing.Y);
             // A uniform scale by Height alone fits the background image's height to one tile. A
