@@ -424,31 +424,31 @@ namespace SilverlightApplication3
 
         private void main_manu()
         {
-            Button new_level = new Button();
-            new_level.Height = 30; new_level.Width = 150;
-            new_level.Content = "play as tower builder";
-            new_level.SetValue(Canvas.LeftProperty, 10.0);
-            new_level.SetValue(Canvas.TopProperty, 20.0);
-            new_level.Click += new RoutedEventHandler(connect_tower_and_start);
+            Button tower_builder_button = new Button();
+            tower_builder_button.Height = 30; tower_builder_button.Width = 150;
+            tower_builder_button.Content = "play as tower builder";
+            tower_builder_button.SetValue(Canvas.LeftProperty, 10.0);
+            tower_builder_button.SetValue(Canvas.TopProperty, 20.0);
+            tower_builder_button.Click += new RoutedEventHandler(connect_tower_and_start);
 
-            Button new_level0 = new Button();
-            new_level0.Height = 30;
-            new_level0.Width = 150;
-            new_level0.Content = "play as monster maker";
-            new_level0.SetValue(Canvas.LeftProperty, 10.0);
-            new_level0.SetValue(Canvas.TopProperty, 70.0);
-            new_level0.Click += new RoutedEventHandler(connect_monster_and_start);
+            Button monster_maker_button = new Button();
+            monster_maker_button.Height = 30;
+            monster_maker_button.Width = 150;
+            monster_maker_button.Content = "play as monster maker";
+            monster_maker_button.SetValue(Canvas.LeftProperty, 10.0);
+            monster_maker_button.SetValue(Canvas.TopProperty, 70.0);
+            monster_maker_button.Click += new RoutedEventHandler(connect_monster_and_start);
 
-            Button new_level1 = new Button();
-            new_level1.Height = 30; new_level1.Width = 150;
-            new_level1.Content = "play solo";
-            new_level1.SetValue(Canvas.LeftProperty, 10.0);
-            new_level1.SetValue(Canvas.TopProperty, 120.0);
-            new_level1.Click += new RoutedEventHandler(start_game_solo);
+            Button solo_button = new Button();
+            solo_button.Height = 30; solo_button.Width = 150;
+            solo_button.Content = "play solo";
+            solo_button.SetValue(Canvas.LeftProperty, 10.0);
+            solo_button.SetValue(Canvas.TopProperty, 120.0);
+            solo_button.Click += new RoutedEventHandler(start_game_solo);
 
-            manu_canv.Children.Add(new_level0);
-            manu_canv.Children.Add(new_level);
-            manu_canv.Children.Add(new_level1);
+            manu_canv.Children.Add(monster_maker_button);
+            manu_canv.Children.Add(tower_builder_button);
+            manu_canv.Children.Add(solo_button);
 
             while (Map.Children.Count > 0) Map.Children.RemoveAt(0);
             Map.Children.Add(manu_canv);

@@ -92,120 +92,120 @@ namespace SilverlightApplication3
 
               pause = false;
 
-              Image monstertest1 = new Image();
-                    Image monstertest2 = new Image();
-                    Image monstertest3 = new Image();
-                    Image monstertest4 = new Image();
-                    Image monstertest5 = new Image();
-                    Image monstertest6 = new Image();
-                    Image monstertest7 = new Image();
-                    Image monstertest8 = new Image();
-                    Image monstertest9 = new Image();
-                    Image monstertest10 = new Image();
+              Image monster_image1 = new Image();
+                    Image monster_image2 = new Image();
+                    Image monster_image3 = new Image();
+                    Image monster_image4 = new Image();
+                    Image monster_image5 = new Image();
+                    Image monster_image6 = new Image();
+                    Image monster_image7 = new Image();
+                    Image monster_image8 = new Image();
+                    Image monster_image9 = new Image();
+                    Image monster_image10 = new Image();
         
 
-                    Image towertest1 = new Image();
-                    Image towertest2 = new Image();
-                    Image towertest3 = new Image();
-                    Image towertest4 = new Image();
-                    Image towertest5 = new Image();
+                    Image tower_image1 = new Image();
+                    Image tower_image2 = new Image();
+                    Image tower_image3 = new Image();
+                    Image tower_image4 = new Image();
+                    Image tower_image5 = new Image();
                   
-                    Image shottest1 = new Image();
-                    Image shottest2 = new Image();
-                    Image shottest3 = new Image();
-                    Image shottest4 = new Image();
-                    Image shottest5 = new Image();
+                    Image shot_image1 = new Image();
+                    Image shot_image2 = new Image();
+                    Image shot_image3 = new Image();
+                    Image shot_image4 = new Image();
+                    Image shot_image5 = new Image();
 
-                Image backgroundtest1 = new Image();
+                Image background_image = new Image();
                    
 
-                    monstertest1.Width = 75;
-                    monstertest1.Height = 25;
+                    monster_image1.Width = 75;
+                    monster_image1.Height = 25;
 
-                    monstertest2.Width = 90;
-                    monstertest2.Height = 30;
+                    monster_image2.Width = 90;
+                    monster_image2.Height = 30;
 
-                    monstertest3.Width = 90;
-                    monstertest3.Height = 30;
+                    monster_image3.Width = 90;
+                    monster_image3.Height = 30;
 
-                    monstertest4.Width = 30;
-                    monstertest4.Height = 30;
+                    monster_image4.Width = 30;
+                    monster_image4.Height = 30;
 
-                    monstertest5.Width = 30;
-                    monstertest5.Height = 30;
+                    monster_image5.Width = 30;
+                    monster_image5.Height = 30;
 
-                    monstertest6.Width = 30;
-                    monstertest6.Height = 30;
+                    monster_image6.Width = 30;
+                    monster_image6.Height = 30;
 
-                    monstertest7.Width = 30;
-                    monstertest7.Height = 30;
+                    monster_image7.Width = 30;
+                    monster_image7.Height = 30;
 
-                    monstertest8.Width = 30;
-                    monstertest8.Height = 30;
+                    monster_image8.Width = 30;
+                    monster_image8.Height = 30;
 
-                    monstertest9.Width = 30;
-                    monstertest9.Height = 30;
+                    monster_image9.Width = 30;
+                    monster_image9.Height = 30;
 
-                    monstertest10.Width = 30;
-                    monstertest10.Height = 30;
+                    monster_image10.Width = 30;
+                    monster_image10.Height = 30;
 
-                    towertest1.Width = 30;
-                    towertest1.Height = 30;
+                    tower_image1.Width = 30;
+                    tower_image1.Height = 30;
 
-                    towertest2.Width = 30;
-                    towertest2.Height = 30;
+                    tower_image2.Width = 30;
+                    tower_image2.Height = 30;
 
-                    towertest3.Width = 30;
-                    towertest3.Height = 30;
+                    tower_image3.Width = 30;
+                    tower_image3.Height = 30;
 
-                    towertest4.Width = 30;
-                    towertest4.Height = 30;
+                    tower_image4.Width = 30;
+                    tower_image4.Height = 30;
 
-                    towertest5.Width = 30;
-                    towertest5.Height = 30;
+                    tower_image5.Width = 30;
+                    tower_image5.Height = 30;
 
-                    shottest1.Width = 10;
-                    shottest1.Height = 10;
+                    shot_image1.Width = 10;
+                    shot_image1.Height = 10;
 
-                    shottest2.Width = 10;
-                    shottest2.Height = 10;
+                    shot_image2.Width = 10;
+                    shot_image2.Height = 10;
 
-                    shottest3.Width = 15;
-                    shottest3.Height = 15;
+                    shot_image3.Width = 15;
+                    shot_image3.Height = 15;
 
-                    shottest4.Width = 10;
-                    shottest4.Height = 10;
+                    shot_image4.Width = 10;
+                    shot_image4.Height = 10;
 
-                    shottest5.Width = 15;
-                    shottest5.Height = 15;
+                    shot_image5.Width = 15;
+                    shot_image5.Height = 15;
 
-                    backgroundtest1.Width = 30;
-                    backgroundtest1.Height = 30;
+                    background_image.Width = 30;
+                    background_image.Height = 30;
 
-                    monstertest1.Source = new BitmapImage(new Uri("Res/monster_sil1.png", UriKind.Relative));
-                    monstertest2.Source = new BitmapImage(new Uri("Res/monster2.png", UriKind.Relative));
-                    monstertest3.Source = new BitmapImage(new Uri("Res/monster3.png", UriKind.Relative));
-                    monstertest4.Source = new BitmapImage(new Uri("Res/monster4.png", UriKind.Relative));
-                    monstertest5.Source = new BitmapImage(new Uri("Res/monster5.png", UriKind.Relative));
-                    monstertest6.Source = new BitmapImage(new Uri("Res/monster6.png", UriKind.Relative));
-                    monstertest7.Source = new BitmapImage(new Uri("Res/monster7.png", UriKind.Relative));
-                    monstertest8.Source = new BitmapImage(new Uri("Res/monster8.png", UriKind.Relative));
-                    monstertest9.Source = new BitmapImage(new Uri("Res/monster9.png", UriKind.Relative));
-                    monstertest10.Source = new BitmapImage(new Uri("Res/monster10.png", UriKind.Relative));
+                    monster_image1.Source = new BitmapImage(new Uri("Res/monster_sil1.png", UriKind.Relative));
+                    monster_image2.Source = new BitmapImage(new Uri("Res/monster2.png", UriKind.Relative));
+                    monster_image3.Source = new BitmapImage(new Uri("Res/monster3.png", UriKind.Relative));
+                    monster_image4.Source = new BitmapImage(new Uri("Res/monster4.png", UriKind.Relative));
+                    monster_image5.Source = new BitmapImage(new Uri("Res/monster5.png", UriKind.Relative));
+                    monster_image6.Source = new BitmapImage(new Uri("Res/monster6.png", UriKind.Relative));
+                    monster_image7.Source = new BitmapImage(new Uri("Res/monster7.png", UriKind.Relative));
+                    monster_image8.Source = new BitmapImage(new Uri("Res/monster8.png", UriKind.Relative));
+                    monster_image9.Source = new BitmapImage(new Uri("Res/monster9.png", UriKind.Relative));
+                    monster_image10.Source = new BitmapImage(new Uri("Res/monster10.png", UriKind.Relative));
 
-                    towertest1.Source = new BitmapImage(new Uri("Res/tower1.png", UriKind.Relative));
-                    towertest2.Source = new BitmapImage(new Uri("Res/tower2.png", UriKind.Relative));
-                    towertest3.Source = new BitmapImage(new Uri("Res/tower3.png", UriKind.Relative));
-                    towertest4.Source = new BitmapImage(new Uri("Res/tower4.png", UriKind.Relative));
-                    towertest5.Source = new BitmapImage(new Uri("Res/tower5.png", UriKind.Relative));
+                    tower_image1.Source = new BitmapImage(new Uri("Res/tower1.png", UriKind.Relative));
+                    tower_image2.Source = new BitmapImage(new Uri("Res/tower2.png", UriKind.Relative));
+                    tower_image3.Source = new BitmapImage(new Uri("Res/tower3.png", UriKind.Relative));
+                    tower_image4.Source = new BitmapImage(new Uri("Res/tower4.png", UriKind.Relative));
+                    tower_image5.Source = new BitmapImage(new Uri("Res/tower5.png", UriKind.Relative));
 
-                    shottest1.Source = new BitmapImage(new Uri("Res/shot1.png", UriKind.Relative));
-                    shottest2.Source = new BitmapImage(new Uri("Res/shot2.png", UriKind.Relative));
-                    shottest3.Source = new BitmapImage(new Uri("Res/shot3.png", UriKind.Relative));
-                    shottest4.Source = new BitmapImage(new Uri("Res/shot4.png", UriKind.Relative));
-                    shottest5.Source = new BitmapImage(new Uri("Res/shot5.png", UriKind.Relative));
+                    shot_image1.Source = new BitmapImage(new Uri("Res/shot1.png", UriKind.Relative));
+                    shot_image2.Source = new BitmapImage(new Uri("Res/shot2.png", UriKind.Relative));
+                    shot_image3.Source = new BitmapImage(new Uri("Res/shot3.png", UriKind.Relative));
+                    shot_image4.Source = new BitmapImage(new Uri("Res/shot4.png", UriKind.Relative));
+                    shot_image5.Source = new BitmapImage(new Uri("Res/shot5.png", UriKind.Relative));
 
-                    backgroundtest1.Source = new BitmapImage(new Uri("Res/background2.png", UriKind.Relative));
+                    background_image.Source = new BitmapImage(new Uri("Res/background2.png", UriKind.Relative));
                    
 
                     
@@ -245,27 +245,27 @@ namespace SilverlightApplication3
          
             // The order of these images has to match the image_key order that visual_control
             // expects: monsters, then towers, then shots, then the background.
-            visual_control.add_image(monstertest1);
-            visual_control.add_image(monstertest2);
-            visual_control.add_image(monstertest3);
-            visual_control.add_image(monstertest4);
-            visual_control.add_image(monstertest5);
-            visual_control.add_image(monstertest6);
-            visual_control.add_image(monstertest7);
-            visual_control.add_image(monstertest8);
-            visual_control.add_image(monstertest9);
-            visual_control.add_image(monstertest10);
-            visual_control.add_image(towertest1);
-            visual_control.add_image(towertest2);
-            visual_control.add_image(towertest3);
-            visual_control.add_image(towertest4);
-            visual_control.add_image(towertest5);
-            visual_control.add_image(shottest1);
-            visual_control.add_image(shottest2);
-            visual_control.add_image(shottest3);
-            visual_control.add_image(shottest4);
-            visual_control.add_image(shottest5);
-            visual_control.add_image(backgroundtest1);
+            visual_control.add_image(monster_image1);
+            visual_control.add_image(monster_image2);
+            visual_control.add_image(monster_image3);
+            visual_control.add_image(monster_image4);
+            visual_control.add_image(monster_image5);
+            visual_control.add_image(monster_image6);
+            visual_control.add_image(monster_image7);
+            visual_control.add_image(monster_image8);
+            visual_control.add_image(monster_image9);
+            visual_control.add_image(monster_image10);
+            visual_control.add_image(tower_image1);
+            visual_control.add_image(tower_image2);
+            visual_control.add_image(tower_image3);
+            visual_control.add_image(tower_image4);
+            visual_control.add_image(tower_image5);
+            visual_control.add_image(shot_image1);
+            visual_control.add_image(shot_image2);
+            visual_control.add_image(shot_image3);
+            visual_control.add_image(shot_image4);
+            visual_control.add_image(shot_image5);
+            visual_control.add_image(background_image);
 
           tower_select_area.add_tower(image_key.tower, new Size(15, 15));
           tower_select_area.add_tower(image_key.tower2, new Size(15, 15));

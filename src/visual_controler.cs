@@ -59,8 +59,8 @@ namespace SilverlightApplication3
 
         public void set_visual(thing obj_in)
         {
-            double temp_x_2 = 0;
-            double temp_y_2 = 0;
+            double overhang_x = 0;
+            double overhang_y = 0;
 
             obj_in.visual.Source = images[(int)(obj_in.Key)].Source;
             obj_in.visual.Width = images[(int)(obj_in.Key)].Width;
@@ -91,24 +91,24 @@ namespace SilverlightApplication3
             trans_g.Children.Add(trans_s);
             trans_g.Children.Add(trans_r);
 
-            RectangleGeometry thang = new RectangleGeometry();
+            RectangleGeometry frame_clip = new RectangleGeometry();
             // Clip to one square cell of the strip: x = Frame * Height, side = Height. Example:
             // Height 32, Frame 3 gives the rect (96, 0, 32, 32).
-            thang.Rect = new Rect(obj_in.Frame * obj_in.visual.Height, 0, obj_in.visual.Height, obj_in.visual.Height);
-            obj_in.visual.Clip = thang;
+            frame_clip.Rect = new Rect(obj_in.Frame * obj_in.visual.Height, 0, obj_in.visual.Height, obj_in.visual.Height);
+            obj_in.visual.Clip = frame_clip;
 
             // Objects bigger than a tile are moved up and left by half the overhang. Example:
             // width 48 on a 32 tile gives an 8 px shift. Both shifts use Width, so this only
             // centres square objects.
             if (rect_of_thing.Width > tile_size)
             {
-                temp_x_2 = (rect_of_thing.Width - tile_size) / 2.0;
-                temp_y_2 = (rect_of_thing.Width - tile_size) / 2.0;
+                overhang_x = (rect_of_thing.Width - tile_size) / 2.0;
+                overhang_y = (rect_of_thing.Width - tile_size) / 2.0;
             }
             // Shift left by Frame * Height so the clipped cell lands at the object's X instead of
             // further right along the strip. The extra offset centres sprites wider than a tile.
-            obj_in.visual.SetValue(Canvas.LeftProperty, rect_of_thing.X - obj_in.Frame * obj_in.visual.Height - temp_x_2);
-            obj_in.visual.SetValue(Canvas.TopProperty, rect_of_thing.Y - temp_y_2);
+            obj_in.visual.SetValue(Canvas.LeftProperty, rect_of_thing.X - obj_in.Frame * obj_in.visual.Height - overhang_x);
+            obj_in.visual.SetValue(Canvas.TopProperty, rect_of_thing.Y - overhang_y);
             // Selected objects are drawn at half opacity. Every call resets opacity, so
             // deselecting restores it.
             if (obj_in.IsSelected) obj_in.visual.Opacity = 0.5;
