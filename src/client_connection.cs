@@ -68,7 +68,7 @@ namespace SilverlightApplication3
             policyEventArgs.UserToken = policySocket;
             policyEventArgs.RemoteEndPoint = dnsEndPoint;
             policyEventArgs.Completed += new EventHandler<SocketAsyncEventArgs>(establish_connect);
-            policySocket.ConnectAsync(policyEventArgs);
+            if (!policySocket.ConnectAsync(policyEventArgs)) establish_connect(policySocket, policyEventArgs);
         }
         public void establish_connect(object sender, SocketAsyncEventArgs e)
         {
@@ -79,7 +79,7 @@ namespace SilverlightApplication3
             policySocket.SendAsync(e);
             // The game connect starts right after the policy request is queued. It does not wait
             // for a reply from the policy socket.
-            _socket.ConnectAsync(_sendEventArgs);
+            if (!_socket.ConnectAsync(_sendEventArgs)) OnSocketConnectCompleted(_socket, _sendEventArgs);
         }
         
         private void OnSocketConnectCompleted(object sender, SocketAsyncEventArgs e)
@@ -97,7 +97,7 @@ namespace SilverlightApplication3
 
                 Socket s = (Socket)e.UserToken;
                 
-                s.ReceiveAsync(e);
+                if (!s.ReceiveAsync(e) && _player_type != player_type.player_solo) OnSocketReceive(s, e);
 
                 // connect_completed is raised only if somebody is listening.
                 Dispatcher.BeginInvoke(() => { if (connect_completed != null) connect_completed(); });
@@ -151,7 +151,7 @@ namespace SilverlightApplication3
                 if (e.BytesTransferred > 0 && e.SocketError == SocketError.Success)
                 {
                     e.SetBuffer(b, 0, b.Length);
-                    s.ReceiveAsync(e);
+                    if (!s.ReceiveAsync(e)) OnSocketReceive(s, e);
                 }
             }
 
